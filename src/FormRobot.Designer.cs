@@ -33,6 +33,7 @@ namespace DradaRia
             this.btn_ren_15 = new System.Windows.Forms.Button();
             this.btn_prel = new System.Windows.Forms.Button();
             this.btn_ren_prel = new System.Windows.Forms.Button();
+            this.btn_sms_clients = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgv_main)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bouton_envoyer)).BeginInit();
             this.SuspendLayout();
@@ -212,11 +213,22 @@ namespace DradaRia
             this.btn_ren_prel.UseVisualStyleBackColor = true;
             this.btn_ren_prel.Click += new System.EventHandler(this.btn_refresh_ren_prel_Click);
             // 
+            // btn_sms_clients
+            // 
+            this.btn_sms_clients.Location = new System.Drawing.Point(612, 87);
+            this.btn_sms_clients.Name = "btn_sms_clients";
+            this.btn_sms_clients.Size = new System.Drawing.Size(114, 23);
+            this.btn_sms_clients.TabIndex = 19;
+            this.btn_sms_clients.Text = "Actualiser Mailing";
+            this.btn_sms_clients.UseVisualStyleBackColor = true;
+            this.btn_sms_clients.Click += new System.EventHandler(this.btn_sms_clients_Click);
+            // 
             // FormRobot
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(879, 484);
+            this.Controls.Add(this.btn_sms_clients);
             this.Controls.Add(this.btn_ren_prel);
             this.Controls.Add(this.btn_prel);
             this.Controls.Add(this.btn_ren_15);
@@ -261,5 +273,6 @@ namespace DradaRia
         private System.Windows.Forms.Button btn_ren_15;
         private System.Windows.Forms.Button btn_prel;
         private System.Windows.Forms.Button btn_ren_prel;
+        private System.Windows.Forms.Button btn_sms_clients;
     }
 }

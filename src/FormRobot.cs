@@ -134,7 +134,7 @@ namespace DradaRia
         /// </summary>
         private void send_sms(string compte_id, string client_id, string numero, string message, string action)
         {
-            const string uri = "http://192.168.0.22/new/popup-relance-post-sms.php";
+            string uri = System.Configuration.ConfigurationManager.AppSettings["uri_relance_post_sms"];
             byte[] response = Post(uri, new System.Collections.Specialized.NameValueCollection() {
                     { "action", action },
                     { "mobile", numero},
@@ -149,7 +149,7 @@ namespace DradaRia
         {
             string nomsg = "";
 
-            string url_sms = "https://sms-api.vini.pf/sender/httpconnect.jsp";
+            string url_sms = System.Configuration.ConfigurationManager.AppSettings["url_sms"];
 
             const string start = "MsgId=";
             const string end = "NbSMS";
@@ -208,7 +208,7 @@ namespace DradaRia
 
 
 
-            System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient("smtp.gmail.com", 587);
+            System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["smtp_host"], 587);
 
             client.EnableSsl = true;
 

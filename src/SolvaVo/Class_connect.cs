@@ -5,7 +5,7 @@ namespace DradaRia.SolvaVo
     /// </summary>
     class Class_connect
     {
-        public static string connect_winpass = "Data Source = 10.214.7.3;Initial Catalog = WINPASS_PCC; user id = example_user; password=<PASSWORD>;";
-        public static string connect_poemapp = "Data Source = 10.214.7.3;Initial Catalog = Poemapp; user id = example_user; password=<PASSWORD>;";
+        public static string connect_winpass = System.Configuration.ConfigurationManager.AppSettings["connect_winpass"];
+        public static string connect_poemapp = System.Configuration.ConfigurationManager.AppSettings["connect_poemapp"];
     }
 }
