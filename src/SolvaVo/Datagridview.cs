@@ -133,7 +133,7 @@ namespace DradaRia.SolvaVo
 
             // Rows.Count includes the new-row placeholder when adding rows is allowed, so that
             // blank row is exported too.
-            for (Int32 i = 2; i < DGV.Rows.Count +1; i++)
+            for (Int32 i = 2; i < DGV.Rows.Count + 2; i++)
             {
                 for (Int32 j = 1; j < DGV.Columns.Count + 1; j++)
                 {
