@@ -271,7 +271,7 @@ namespace DradaRia
                         // The row leaves the grid before the mail is sent, so a row is never sent
                         // twice, even when the send fails. Only IOException is caught. Any other
                         // exception ends the run and leaves the remaining rows unsent.
-                        dgv_main.Rows.RemoveAt(row.Index);
+                        ((System.Data.DataRowView)row.DataBoundItem).Row.Delete();
 
                         send_email_direct(compte_id, client_id, email, contrat, risque, effet, montant, webdossier,action);
 
@@ -334,7 +334,7 @@ namespace DradaRia
                         // the row is not retried. If reading a cell throws, the row stays and the
                         // pass moves on. If every row left throws, the run ends with them still in
                         // the grid.
-                        dgv_main.Rows.RemoveAt(row.Index);
+                        ((System.Data.DataRowView)row.DataBoundItem).Row.Delete();
 
                         if (action == "RELANCE_1" || action == "RELANCE_EN_RETARD")
                         {
@@ -399,7 +399,7 @@ namespace DradaRia
                         {
 
                             string monsms = row.Cells["numero"].Value.ToString();
-                            dgv_main.Rows.RemoveAt(row.Index);
+                            ((System.Data.DataRowView)row.DataBoundItem).Row.Delete();
                             // Uses the internal endpoint rather than the gateway. Its response is
                             // discarded and nothing is recorded.
                             send_sms("", "", monsms, message, "");
@@ -586,7 +586,7 @@ namespace DradaRia
 
                         // Unlike runallsms, an ERROR answer also restarts the pass. The row is
                         // already gone, so it is not retried.
-                        dgv_main.Rows.RemoveAt(row.Index);
+                        ((System.Data.DataRowView)row.DataBoundItem).Row.Delete();
                         string messageId = send_sms_direct("", "", mobile, mess, "");
                         if (messageId == "ERROR")
                         {
