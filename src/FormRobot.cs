@@ -55,11 +55,13 @@ namespace DradaRia
 
         public static async Task<string> PostSmsAsync(string uri, KeyValuePair<string, string>[] data)
         {
-            HttpClient client = new HttpClient();
             // The request runs synchronously; only reading the body is awaited.
-            HttpResponseMessage response = client.PostAsync(uri, new FormUrlEncodedContent(data)).GetAwaiter().GetResult();
-            string result = await response.Content.ReadAsStringAsync();
-            return result;
+            using (HttpClient client = new HttpClient())
+            using (HttpResponseMessage response = client.PostAsync(uri, new FormUrlEncodedContent(data)).GetAwaiter().GetResult())
+            {
+                string result = await response.Content.ReadAsStringAsync();
+                return result;
+            }
         }
 
         private static string sql_quote(string value)
@@ -172,8 +174,17 @@ namespace DradaRia
 
             };
 
-            // Blocks the UI thread until the gateway answers.
-            string response = PostSmsAsync(url_sms, data).Result;
+            // Blocks the UI thread until the gateway answers. A gateway that can't be reached
+            // gives an empty answer.
+            string response = "";
+            try
+            {
+                response = PostSmsAsync(url_sms, data).Result;
+            }
+            catch (AggregateException)
+            {
+
+            }
 
             int iStartIdx = response.IndexOf(start);
 
@@ -232,6 +243,8 @@ namespace DradaRia
             // Synchronous send on the UI thread. The form does not respond until the server
             // answers.
             client.Send(mail);
+            mail.Dispose();
+            client.Dispose();
 
 
         }
@@ -269,8 +282,8 @@ namespace DradaRia
                         webdossier= row.Cells["web_dossier"].Value.ToString();
 
                         // The row leaves the grid before the mail is sent, so a row is never sent
-                        // twice, even when the send fails. Only IOException is caught. Any other
-                        // exception ends the run and leaves the remaining rows unsent.
+                        // twice, even when the send fails. A failed send is shown and the run goes
+                        // on with the remaining rows.
                         ((System.Data.DataRowView)row.DataBoundItem).Row.Delete();
 
                         send_email_direct(compte_id, client_id, email, contrat, risque, effet, montant, webdossier,action);
@@ -299,7 +312,7 @@ namespace DradaRia
                         restart = true;
                         break;
                     }
-                    catch (IOException ex)
+                    catch (Exception ex)
                     {
                         MessageBox.Show("Erreur lors de l'envoi du mail : " + ex.Message);
                         restart = true;
@@ -406,6 +419,12 @@ namespace DradaRia
                             restart = true;
                             break;
 
+                        }
+                        catch (WebException ex)
+                        {
+                            MessageBox.Show("Erreur lors de l'envoi du SMS : " + ex.Message);
+                            restart = true;
+                            break;
                         }
                         catch
                         {

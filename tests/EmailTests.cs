@@ -25,5 +25,18 @@ namespace DradaRia.Tests
             Assert.Equal(new[] { "1", "1", "2" }, recorded.Rows.Cast<DataRow>().Select(r => r["no_relance"].ToString()));
             Assert.Equal(middle.Replace("'", " "), recorded.Rows[1]["message"]);
         }
+
+        [Fact]
+        public void EmailRunReportsAMalformedAddressAndSendsTheRest()
+        {
+            Click("btn_refresh_email");
+            Grid.Rows[0].Cells["email"].Value = "moana.client";
+
+            Assert.Equal(new[] { "Erreur lors de l'envoi du mail : The specified string is not in the form required for an e-mail address." }, Click("bouton_envoyer"));
+
+            Assert.Equal(0, Grid.Rows.Count);
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(Out, "mails")).Length);
+            Assert.Equal(2, Query("select * from sp_relances_email").Rows.Count);
+        }
     }
 }

@@ -45,6 +45,20 @@ namespace DradaRia.Tests
         public void Dispose()
         {
             Form.Dispose();
+            // Mono reads the settings file again when its loaded copy is gone.
+            Loaded.SetValue(ConfigSystem, null);
+        }
+
+        private static readonly object ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        private static readonly FieldInfo Loaded = ConfigSystem.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Points a setting elsewhere until the test ends. Mono builds AppSettings anew from its
+        /// loaded settings at each read.
+        /// </summary>
+        protected static void Setting(string key, string value)
+        {
+            ((Configuration)Loaded.GetValue(ConfigSystem)).AppSettings.Settings[key].Value = value;
         }
 
         public static DataTable Query(string sql)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -71,6 +72,32 @@ namespace DradaRia.Tests
             string[] posts = Log("posts.log");
             Assert.Equal(new[] { "87330001", "87330002", "89330003" }, posts.Select(p => p.Split('"')[7]));
             Assert.All(posts, p => Assert.Contains("\"message\": \"Nos bureaux seront fermés le 24/12.\"", p));
+        }
+
+        [Fact]
+        public void SendsReportEachMessageThatCannotReachItsServer()
+        {
+            Setting("url_sms", "http://localhost:1/sender/httpconnect.jsp");
+            Setting("uri_relance_post_sms", "http://localhost:1/new/popup-relance-post-sms.php");
+            Find<TextBox>("txt_no").Text = "87654321";
+            Find<TextBox>("txt_msg").Text = "Nos bureaux seront fermés le 24/12.";
+
+            Assert.Equal(new[] { "Message non envoyé au 87654321" }, Click("btn_send"));
+            foreach (string list in new[] { "btn_refresh_sms", "btn_ren_35" })
+            {
+                Click(list);
+                List<string> shown = Click("bouton_envoyer");
+                Assert.Equal(3, shown.Count);
+                Assert.All(shown, t => Assert.EndsWith(" n'a pas pu être envoyé!", t));
+                Assert.Equal(0, Grid.Rows.Count);
+            }
+            Assert.Empty(Query("select 1 from sp_relances_sms union all select 1 from sp_relance_renouvellement").Rows.Cast<DataRow>());
+
+            Click("btn_sms_clients");
+            List<string> mailing = Click("bouton_envoyer", DialogResult.Yes);
+            Assert.Equal(4, mailing.Count);
+            Assert.All(mailing.Skip(1), t => Assert.StartsWith("Erreur lors de l'envoi du SMS : ", t));
+            Assert.Equal(0, Grid.Rows.Count);
         }
     }
 }
