@@ -86,5 +86,24 @@ namespace DradaRia.Tests
             Assert.Same(loaded, Grid.DataSource);
             Assert.Equal(3, Grid.Rows.Count);
         }
+
+        [Fact]
+        public void SearchMatchesBracketsAsTypedAndTheAsteriskShowsEveryRow()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("nom");
+            table.Rows.Add("Taaroa [SARL]");
+            table.Rows.Add("Hina");
+            Datagridview.binding_liste = new BindingSource { DataSource = table };
+            TextBox box = new TextBox { Text = "[SARL]" };
+
+            Datagridview.recherche_datagridview(box, Grid);
+            Assert.Equal(new[] { "Taaroa [SARL]" }, Column("nom"));
+
+            box.Text = "";
+            Datagridview.recherche_datagridview(box, Grid);
+            Datagridview.recherche_datagridview(box, Grid);
+            Assert.Equal(2, Grid.Rows.Count);
+        }
     }
 }

@@ -77,8 +77,9 @@ namespace DradaRia.SolvaVo
             {
                 //rechercher
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                // Doubles single quotes so that text like O'Neil stays a valid filter literal.
-                string critereFiltre = critere.Replace("'", "''");
+                // Doubles single quotes so that text like O'Neil stays a valid filter literal, and
+                // puts each bracket between brackets so that "[SARL]" matches as typed.
+                string critereFiltre = System.Text.RegularExpressions.Regex.Replace(critere, @"[\[\]]", "[$0]").Replace("'", "''");
 
                 BindingSource BINDING = new BindingSource();
                 try

@@ -52,6 +52,7 @@ namespace DradaRia.SolvaVo
             "INNER JOIN " + db + ".dbo.ca_comptes ON Lig_Compte_id = Liga_Compte_id " +
             "WHERE isnull(liga_contrat,@contrat) = @contrat " +
             "AND Liga_Type = 'EF' " +
+            "AND Lig_Entite_id = @entite_id " +
             "AND Lig_Client_id = @client_id";
             return SMSText;
         }

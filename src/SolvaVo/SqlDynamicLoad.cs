@@ -75,9 +75,9 @@ namespace DradaRia.SolvaVo
                 }
                 catch (Exception ex)
                 {
-                   // Execution continues after the message, so the Fill below then throws on the
-                   // closed connection.
+                   // The error is shown once, then passed on to the caller.
                    MessageBox.Show(ex.Message);
+                   throw;
                 }
                 SqlCommand cmd = conn.CreateCommand();
                 cmd.CommandText = queryString;
