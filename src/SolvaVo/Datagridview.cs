@@ -39,13 +39,13 @@ namespace DradaRia.SolvaVo
 
                     // Runs after binding, because the grid only creates its columns once
                     // DataSource is set.
-                    for (int cactache = debutid;  cactache <= finid; cactache++)
+                    for (int index = debutid;  index <= finid; index++)
                     {
-                        grille.Columns[cactache].Visible = false;
+                        grille.Columns[index].Visible = false;
                     }
                     foreach (DataGridViewColumn column in grille.Columns)
                     {
-                        if (column.Index.Equals(0) || column.Index.Equals(0))
+                        if (column.Index == 0)
                         {
                             column.ReadOnly = false;
                         }
@@ -81,32 +81,31 @@ namespace DradaRia.SolvaVo
                 // puts each bracket between brackets so that "[SARL]" matches as typed.
                 string critereFiltre = System.Text.RegularExpressions.Regex.Replace(critere, @"[\[\]]", "[$0]").Replace("'", "''");
 
-                BindingSource BINDING = new BindingSource();
+                BindingSource bindingFiltre = new BindingSource();
                 try
                 {
-                    BINDING.DataSource = binding_liste.DataSource;
+                    bindingFiltre.DataSource = binding_liste.DataSource;
 
-                    System.Data.DataTable dt = (System.Data.DataTable)BINDING.DataSource;
-                    int I = 0;
+                    System.Data.DataTable dt = (System.Data.DataTable)bindingFiltre.DataSource;
+                    int nbColonnes = 0;
                     foreach (DataColumn column in dt.Columns)
                     {
                         
-                        string XX = " or ";
+                        string separateur = " or ";
                         // With no separator before the first string column, two string columns A
                         // and B give "[A] like '%x%' or [B] like '%x%'".
-                        if (I == 0) { XX = ""; }
+                        if (nbColonnes == 0) { separateur = ""; }
                         if (column.DataType.ToString() == "System.String")
                         {
-                            sb.Append(XX + "["+ column.ColumnName.ToString()+ "] like '%" + critereFiltre + "%'");
-                            I = I + 1;
+                            sb.Append(separateur + "["+ column.ColumnName+ "] like '%" + critereFiltre + "%'");
+                            nbColonnes = nbColonnes + 1;
                         }
 
                     }
 
-                    string query = sb.ToString();
                     // With no string columns the filter is empty and all rows show.
-                    BINDING.Filter = query;
-                    grille.DataSource = BINDING;
+                    bindingFiltre.Filter = sb.ToString();
+                    grille.DataSource = bindingFiltre;
                 }
                 catch { }
 

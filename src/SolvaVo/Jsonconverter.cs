@@ -17,9 +17,9 @@ namespace DradaRia.SolvaVo
                 date = date.Replace(")/", "");
                 // Throws FormatException on text that is not numeric, including a timezone suffix
                 // such as "+0100".
-                double dob = double.Parse(date);
-                TimeSpan tim = TimeSpan.FromMilliseconds(dob);
-                date = (new DateTime(1970, 1, 1) + tim).ToShortDateString();
+                double millisecondes = double.Parse(date);
+                TimeSpan duree = TimeSpan.FromMilliseconds(millisecondes);
+                date = (new DateTime(1970, 1, 1) + duree).ToShortDateString();
             }
             return date;
         }

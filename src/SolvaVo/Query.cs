@@ -19,7 +19,7 @@ namespace DradaRia.SolvaVo
             string db = SqlIdentifier(database);
             // Dates use style 103, so they read dd/mm/yyyy as text. A down payment with no
             // contract still matches through isnull.
-            string SMSText = @"DECLARE @contrat AS VARCHAR(16) ,@client_id AS INTEGER ,@entite_id AS VARCHAR(5) " +
+            string sql = @"DECLARE @contrat AS VARCHAR(16) ,@client_id AS INTEGER ,@entite_id AS VARCHAR(5) " +
             "SELECT @contrat = Ligq_Contrat ,@client_id = Lig_Client_id ,@entite_id = Lig_Entite_id " +
             "FROM " + db + ".dbo.ca_comptes_quittances " +
             "INNER JOIN " + db + ".dbo.ca_comptes ON lig_compte_id = Ligq_Compte_id " +
@@ -54,7 +54,7 @@ namespace DradaRia.SolvaVo
             "AND Liga_Type = 'EF' " +
             "AND Lig_Entite_id = @entite_id " +
             "AND Lig_Client_id = @client_id";
-            return SMSText;
+            return sql;
         }
         public static string fetchClient(string compte_Id)
         {
