@@ -45,12 +45,10 @@ namespace DradaRia
         /// </summary>
         public static byte[] Post(string uri, System.Collections.Specialized.NameValueCollection pairs)
         {
-            byte[] response = null;
             using (WebClient client = new WebClient())
             {
-                response = client.UploadValues(uri, pairs);
+                return client.UploadValues(uri, pairs);
             }
-            return response;
         }
 
         public static async Task<string> PostSmsAsync(string uri, KeyValuePair<string, string>[] data)
@@ -59,8 +57,7 @@ namespace DradaRia
             using (HttpClient client = new HttpClient())
             using (HttpResponseMessage response = client.PostAsync(uri, new FormUrlEncodedContent(data)).GetAwaiter().GetResult())
             {
-                string result = await response.Content.ReadAsStringAsync();
-                return result;
+                return await response.Content.ReadAsStringAsync();
             }
         }
 
@@ -137,7 +134,7 @@ namespace DradaRia
         private void send_sms(string compte_id, string client_id, string numero, string message, string action)
         {
             string uri = System.Configuration.ConfigurationManager.AppSettings["uri_relance_post_sms"];
-            byte[] response = Post(uri, new System.Collections.Specialized.NameValueCollection() {
+            Post(uri, new System.Collections.Specialized.NameValueCollection() {
                     { "action", action },
                     { "mobile", numero},
                     { "message", message},
@@ -198,7 +195,7 @@ namespace DradaRia
                 // "MsgId=" at 0 and "NbSMS" at 20 it takes 9 characters (indexes 6 to 14). If
                 // fewer than 5 characters lie between the two markers, or "NbSMS" comes first, the
                 // length goes negative and Substring throws.
-                nomsg = response.Substring(iStartIdx + 6, iEndIdx - iStartIdx - 11);
+                nomsg = response.Substring(iStartIdx + start.Length, iEndIdx - iStartIdx - 11);
                 nomsg = nomsg.Replace("<br>", "");
             }
             else
